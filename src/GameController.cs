@@ -142,12 +142,13 @@ public class GameController : MonoBehaviour
 					{
 						 antInFrontOfBack = Ants.FirstOrDefault(x => x.transform.position == clickedAnt.GetComponent<AntController>().nextDummyInLine.transform.position && x.GetComponent<AntController>().isGoingToPosition == false);
 					}
-					if (antInFrontOfBack == null)
+					var clickedAntSpot = DummyAnts.FirstOrDefault(x => x.transform.position == clickedAnt.transform.position);
+					if (antInFrontOfBack == null && clickedAntSpot != null)
 					{
 						Debug.Log("Sending ant back");
 						// The return path is the marker's route copied, reversed and ended with
 						// the start, so the shared marker route is left unchanged.
-						clickedAnt.GetComponent<AntController>().route = DummyAnts.FirstOrDefault(x => x.transform.position == clickedAnt.transform.position).GetComponent<AntController>().route.ToList();
+						clickedAnt.GetComponent<AntController>().route = clickedAntSpot.GetComponent<AntController>().route.ToList();
 						clickedAnt.GetComponent<AntController>().route.Reverse();
 						clickedAnt.GetComponent<AntController>().route.Add(startPosition);
 						clickedAnt.GetComponent<AntController>().target = startPosition;
@@ -167,6 +168,10 @@ public class GameController : MonoBehaviour
 						// The marker stays visible until an ant arrives and hides it.
 						clickedDummy.SetActive(true);
 						var nextAnt = Ants.FirstOrDefault(x => x.activeSelf == false);
+						if (nextAnt == null)
+						{
+							return;
+						}
 						nextAnt.SetActive(true);
 						nextAnt.transform.position = startPosition.transform.position;
 						nextAnt.transform.rotation = startPosition.transform.rotation;

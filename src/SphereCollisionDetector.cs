@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on a child of an ant; picks up a free item it touches while the ant is resting at its spot.
+/// Sits on a child of an ant; picks up a free item it touches while the ant is resting at its spot
+/// and carries none.
 /// </summary>
 public class SphereCollisionDetector : MonoBehaviour
 {
@@ -19,7 +20,7 @@ public class SphereCollisionDetector : MonoBehaviour
     void OnCollisionStay2D(Collision2D col)
     {
         Debug.Log("collision detected");
-       if (col.gameObject.GetComponent<CargoController>() && col.gameObject.GetComponent<CargoController>().isMoved == false && gameObject.GetComponentInParent<AntController>().isGoingToPosition == false)
+       if (col.gameObject.GetComponent<CargoController>() && col.gameObject.GetComponent<CargoController>().isMoved == false && gameObject.GetComponentInParent<AntController>().isGoingToPosition == false && gameObject.GetComponentInParent<AntController>().isMovingCargo == false)
         {
             // Setting isMoved first keeps other ants from claiming the same item on later
             // contacts.

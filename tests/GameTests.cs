@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -128,6 +130,16 @@ public class GameTests
         Run("click 600 300", "wait 1");
         Assert.All(game.Ants, ant => Assert.False(ant.activeSelf));
         Assert.All(game.DummyAnts, spot => Assert.True(spot.activeSelf));
+    }
+
+    [Fact]
+    public void ClickOnAnAntAwayOrWalkingOrOnASpotWithNoAntLeftThrowsNothing()
+    {
+        var log = new StringWriter();
+        Console.SetError(log);
+        Run("click 400 300", "click 160 300", "click 400 300", "click 280 300", "click 160 300", "click 160 300");
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.True(Ant(0).isGoingToPosition);
     }
 
     [Fact]
